@@ -1,5 +1,4 @@
 using AAClassLibrary;
-using Microsoft.Windows.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,7 +54,7 @@ namespace VSwpf
             EmitExtended(ExtendedOpCodes.rd, "rd", "Read");
             EmitExtended(ExtendedOpCodes.wr, "wr", "Write");
             EmitExtended(ExtendedOpCodes.r, "r", "Return");
-            if (System.IO.File.Exists("howtox.rtf"))
+            if (System.IO.File.Exists("howto.rtf"))
             {
                 using (System.IO.FileStream fs = System.IO.File.Open("howto.rtf", System.IO.FileMode.Open))
                 {
@@ -67,8 +66,9 @@ namespace VSwpf
         private void Emit(int opNumber, string opName, string opDescription)
         {
             // Dictionary.Add throws on a repeated name, so op names must be unique. The
-            // description is not stored.
+            // description is shown with the number and name on the Op Codes tab.
             instructions.Add(opName, opNumber);
+            OpCodeListView.Items.Add(opNumber + " " + opName + " " + opDescription);
         }
         private void EmitOpCode(OpCodes opNumber, string opName, string opDescription)
         {
@@ -396,7 +396,7 @@ namespace VSwpf
             }
             return true;
         }
-        private void SourceProgram_CommittingEdit(object sender, DataGridEndingEditEventArgs e)
+        private void SourceProgram_CommittingEdit(object sender, DataGridRowEditEndingEventArgs e)
         {
             var theGrid = (DataGrid)sender;
             LineOfCode current = (LineOfCode)theGrid.CurrentItem;
@@ -615,6 +615,7 @@ namespace VSwpf
                 }
             }
             UpdateDisplay();
+            Compile();
         }
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
