@@ -38,7 +38,13 @@ namespace AAClassLibrary
 
         public int Value
         {
-            get { return Convert.ToInt32(this.Text); }
+            get
+            {
+                // Empty text and a lone sign, allowed while typing, read as 0.
+                int result;
+                int.TryParse(this.Text, out result);
+                return result;
+            }
             set
             {
                 // default for entering too large value

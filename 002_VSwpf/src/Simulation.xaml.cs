@@ -84,7 +84,7 @@ namespace VSwpf
         {
             get
             {
-                return Convert.ToInt32(AccTextBox.Text);
+                return AccTextBox.Value;
             }
             set
             {
@@ -136,7 +136,7 @@ namespace VSwpf
             PCExtTextBox.Value = (PCExtTextBox.Value + 1) % 100;
             ExtTextBox CurrentLoc = (ExtTextBox)Memory.Children[CurrentInstruction];
             CurrentLoc.Background = new SolidColorBrush(Colors.Azure);
-            int instruction = Convert.ToInt32(CurrentLoc.Text);
+            int instruction = CurrentLoc.Value;
             // Opcode is the hundreds digit with sign kept by integer division: 305 gives 3 (l),
             // -305 gives -3 (st), 912 gives 9 (extended).
             OpCodes theOpCode = (OpCodes)(instruction / 100);
@@ -489,8 +489,8 @@ namespace VSwpf
                 if (current.Label != "")
                 {
                     // Duplicate labels are rejected while editing; loading a file does not check
-                    // this, and Add would throw here on a repeat.
-                    labels.Add(current.Label, i);
+                    // this, so on a repeat the last row with the label wins.
+                    labels[current.Label] = i;
                     any = true;
                 }
                 // Tracks whether the program has any content, which decides whether Save, Save As
@@ -731,10 +731,9 @@ namespace VSwpf
             set
             {
                 int tempInt;
-                // Unparsable text leaves tempInt at 0 and is kept as entered. Numbers of magnitude
-                // 1000 or more become "0".
-                Int32.TryParse(value, out tempInt);
-                if (System.Math.Abs(tempInt) < 1000)
+                // Unparsable text and numbers of magnitude 1000 or more become "0", so rd can
+                // always convert the row.
+                if (Int32.TryParse(value, out tempInt) && System.Math.Abs(tempInt) < 1000)
                 {
                     data = value;
                 }

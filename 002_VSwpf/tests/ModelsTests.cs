@@ -5,7 +5,7 @@ namespace VSwpf.Tests
     public class ModelsTests
     {
         [Fact]
-        public void InputLineDataKeepsValuesBelowThousandAndZeroesLargerOnes()
+        public void InputLineDataKeepsValuesBelowThousandAndZeroesLargerOrUnparsableOnes()
         {
             var line = new InputLine();
             line.Data = "-999";
@@ -13,6 +13,8 @@ namespace VSwpf.Tests
             line.Data = "1000";
             Assert.Equal("0", line.Data);
             line.Data = "-1000";
+            Assert.Equal("0", line.Data);
+            line.Data = "abc";
             Assert.Equal("0", line.Data);
         }
 
