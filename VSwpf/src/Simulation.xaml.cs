@@ -27,11 +27,11 @@ namespace VSwpf
             // the axis labels.
             for (var i = 0; i < Memory.Columns * Memory.Rows; i++)
             {
-                ExtTextBox theE = new ExtTextBox();
-                theE.Opacity = 0.85;
-                theE.VerticalContentAlignment = VerticalAlignment.Center;
-                theE.Margin = new Thickness(1);
-                Memory.Children.Add(theE);
+                ExtTextBox cell = new ExtTextBox();
+                cell.Opacity = 0.85;
+                cell.VerticalContentAlignment = VerticalAlignment.Center;
+                cell.Margin = new Thickness(1);
+                Memory.Children.Add(cell);
             }
             SourceProgram.ItemsSource = new Program();
             InputGridView.ItemsSource = new InputData();
@@ -130,11 +130,10 @@ namespace VSwpf
             }
             bool OK = true;
             int Where = PCExtTextBox.Value;
-            int CurrentInstruction = PCExtTextBox.Value;
             // The PC is advanced before executing, so jumps and calls overwrite it, and cl pushes
             // the address after the call. Wraps 99 to 0.
             PCExtTextBox.Value = (PCExtTextBox.Value + 1) % 100;
-            ExtTextBox CurrentLoc = (ExtTextBox)Memory.Children[CurrentInstruction];
+            ExtTextBox CurrentLoc = (ExtTextBox)Memory.Children[Where];
             CurrentLoc.Background = new SolidColorBrush(Colors.Azure);
             int instruction = CurrentLoc.Value;
             // Opcode is the hundreds digit with sign kept by integer division: 305 gives 3 (l),
@@ -142,8 +141,8 @@ namespace VSwpf
             OpCodes theOpCode = (OpCodes)(instruction / 100);
             // Abs strips the sign so a negative instruction such as -305 still addresses cell 05;
             // operand is always 0..99.
-            int Where2 = Math.Abs(instruction % 100);
-            ExtTextBox OtherLoc = (ExtTextBox)Memory.Children[Where2];
+            int operand = Math.Abs(instruction % 100);
+            ExtTextBox OtherLoc = (ExtTextBox)Memory.Children[operand];
             int memoryVal = OtherLoc.Value;
             switch (theOpCode)
             {
@@ -154,10 +153,10 @@ namespace VSwpf
                     Accumulator -= memoryVal;
                     break;
                 case OpCodes.ai:
-                    Accumulator += Where2;
+                    Accumulator += operand;
                     break;
                 case OpCodes.si:
-                    Accumulator -= Where2;
+                    Accumulator -= operand;
                     break;
                 case OpCodes.l:
                     Accumulator = memoryVal;
@@ -166,7 +165,7 @@ namespace VSwpf
                     OtherLoc.Value = Accumulator;
                     break;
                 case OpCodes.li:
-                    Accumulator = Where2;
+                    Accumulator = operand;
                     break;
                 case OpCodes.ac:
                     Accumulator += memoryVal + Carry();
@@ -177,22 +176,22 @@ namespace VSwpf
                 case OpCodes.jm:
                     if (Accumulator < 0)
                     {
-                        PCExtTextBox.Value = Where2;
+                        PCExtTextBox.Value = operand;
                     }
                     break;
                 case OpCodes.j:
-                    PCExtTextBox.Value = Where2;
+                    PCExtTextBox.Value = operand;
                     break;
                 case OpCodes.jc:
                     if (Carry() != 0)
                     {
-                        PCExtTextBox.Value = Where2;
+                        PCExtTextBox.Value = operand;
                     }
                     break;
                 case OpCodes.jz:
                     if (Accumulator == 0)
                     {
-                        PCExtTextBox.Value = Where2;
+                        PCExtTextBox.Value = operand;
                     }
                     break;
                 case OpCodes.cl:
@@ -205,10 +204,10 @@ namespace VSwpf
                         ei.Value = ej.Value;
                     }
                     ((ExtTextBox)CallStack.Children[0]).Value = PCExtTextBox.Value;
-                    PCExtTextBox.Value = Where2;
+                    PCExtTextBox.Value = operand;
                     break;
                 case OpCodes.extended:
-                    switch ((ExtendedOpCodes)Where2)
+                    switch ((ExtendedOpCodes)operand)
                     {
                         case ExtendedOpCodes.rd:
                             InputLine theLine = InputGridView.SelectedItem as InputLine;
@@ -548,7 +547,7 @@ namespace VSwpf
         private void WriteFile(string thePath)
         {
             path = thePath;
-            using (var WriteFile = new System.IO.StreamWriter(path))
+            using (var writer = new System.IO.StreamWriter(path))
             {
                 foreach (LineOfCode theLine in SourceProgram.Items)
                 {
@@ -557,7 +556,7 @@ namespace VSwpf
                     string s = theLine.Label + ":" + theLine.OpCode + "_" + theLine.Reference + ";" + theLine.Comment;
                     if (s.Length != 3)
                     {
-                        WriteFile.WriteLine(theLine.Loc + " " + s);
+                        writer.WriteLine(theLine.Loc + " " + s);
                     }
                 }
             }
