@@ -110,7 +110,7 @@ namespace VSwpf
         }
         private int Carry()
         {
-            return (bool)(CarryCheckBox.IsChecked ?? false) ? 1 : 0;
+            return (CarryCheckBox.IsChecked ?? false) ? 1 : 0;
         }
         private void DoEvents()
         {
@@ -258,7 +258,7 @@ namespace VSwpf
                 PCExtTextBox.Value = Where;
                 Stop = true;
             }
-            ExtTextBox pc = (ExtTextBox)Memory.Children[Convert.ToInt16(PCExtTextBox.Text)];
+            ExtTextBox pc = (ExtTextBox)Memory.Children[PCExtTextBox.Value];
             pc.Background = new SolidColorBrush(Colors.Yellow);
             return OK;
         }
@@ -353,7 +353,7 @@ namespace VSwpf
             Stop = false;
             // SaveAs is enabled only when Compile found content, so an empty program is not
             // recompiled.
-            if ((bool)SaveAsButton.IsEnabled)
+            if (SaveAsButton.IsEnabled)
             {
                 Compile();
             }
@@ -460,14 +460,9 @@ namespace VSwpf
                 }
                 catch (Exception)
                 {
-                    var fail = true;
                     // Text that is not a number is kept only if it has label form; whether the
                     // label exists is settled later by Compile.
-                    if(IsLabel(current.Reference))
-                    {
-                        fail = false;
-                    }
-                    if(fail)
+                    if(!IsLabel(current.Reference))
                     {
                         current.Reference = "";
                     }
@@ -564,7 +559,7 @@ namespace VSwpf
         private void SaveAsButton_Click(object sender, RoutedEventArgs e)
         {
             var dlg = new Microsoft.Win32.SaveFileDialog();
-            if ((bool)dlg.ShowDialog().GetValueOrDefault(false))
+            if (dlg.ShowDialog().GetValueOrDefault(false))
             {
                 path = dlg.FileName;
                 WriteFile(path);
@@ -576,7 +571,7 @@ namespace VSwpf
             var dlg = new Microsoft.Win32.OpenFileDialog();
             dlg.CheckFileExists = true;
             dlg.Multiselect = false;
-            if ((bool)dlg.ShowDialog().GetValueOrDefault(false))
+            if (dlg.ShowDialog().GetValueOrDefault(false))
             {
                 // Path is set before reading, so a later Save writes back to the file just loaded.
                 path = dlg.FileName;
@@ -599,10 +594,10 @@ namespace VSwpf
                         {
                             // Lines that are malformed or have too few fields throw here or when
                             // indexing, and are silently skipped by the empty catch.
-                            int index = (int)Convert.ToInt32(splitLine[0]);
+                            int index = Convert.ToInt32(splitLine[0]);
                             if (index >= 0 && index <= 99)
                             {
-                                LineOfCode line = ((LineOfCode)SourceProgram.Items[index]);
+                                LineOfCode line = (LineOfCode)SourceProgram.Items[index];
                                 line.Label = splitLine[1];
                                 line.OpCode = splitLine[2];
                                 line.Reference = splitLine[3];
@@ -732,7 +727,7 @@ namespace VSwpf
                 int tempInt;
                 // Unparsable text and numbers of magnitude 1000 or more become "0", so rd can
                 // always convert the row.
-                if (Int32.TryParse(value, out tempInt) && System.Math.Abs(tempInt) < 1000)
+                if (Int32.TryParse(value, out tempInt) && Math.Abs(tempInt) < 1000)
                 {
                     data = value;
                 }
